@@ -1,0 +1,209 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// Main menu. The button index selects the action: 0 loads main_gameplay, 1 loads input_selection,
+/// 2 quits.
+/// </summary>
+[Serializable]
+public class main_menu_system : MonoBehaviour
+{
+    public string[] ButtonNames;
+    public GUISkin NormalSkin;
+    public GUISkin ClickedSkin;
+    private bool Submited;
+    private bool[] ActiveButton;
+    private int MyCount;
+    private bool JoystickMoveLock;
+    public Vector2 pos;
+    public int vertical_offset;
+    public int vertical_spacing;
+    private bool isLoading;
+    public GUITexture guiLoadingText;
+    public GUITexture guiLoadingBg;
+    
+    public main_menu_system()
+    {
+        vertical_offset = 80;
+        vertical_spacing = 120;
+    }
+    
+    public virtual void Start()
+    {
+        // ButtonNames must be set before Start and must not be empty, because OnGUI indexes it
+        // with MyCount.
+        ActiveButton = new bool[((Array)ButtonNames).Length];
+        vertical_spacing = 160;
+        vertical_offset = Screen.height / 2 - vertical_spacing + 20;
+        isLoading = false;
+        
+        // Fading text
+        Color color;
+        int alpha;
+        alpha = 0;
+        color = guiLoadingText.color;
+        float newAlpha;
+        color.a = newAlpha = alpha;
+        Color newColor;
+        guiLoadingText.color = newColor = color;
+        
+        // Fading bg
+        Color color2;
+        int alpha2;
+        alpha2 = 0;
+        color2 = guiLoadingBg.color;
+        float newAlpha2;
+        color2.a = newAlpha2 = alpha2;
+        Color newColor2;
+        guiLoadingBg.color = newColor2 = color2;
+    }
+    
+    public virtual void OnGUI()
+    {
+        GUI.FocusControl(ButtonNames[MyCount]);
+        int i;
+        i = 0;
+        while (i < ((Array)ButtonNames).Length)
+        {
+          GUI.SetNextControlName(ButtonNames[i]);
+          if (ActiveButton[i])
+          {
+              GUI.skin = ClickedSkin;
+          }
+          else
+          {
+              GUI.skin = NormalSkin;
+          }
+          GUI.Button(new Rect(((float)(Screen.width / 2) + pos.x), ((float)vertical_offset + (float)i * vertical_spacing + pos.y), 100, (float)20), ButtonNames[i]);
+          i++;
+        }
+    }
+    
+    public virtual void Update()
+    {
+        // Since the Input Manager sends a pacakge of "0" when not holding down the joystick direction,
+        // we need to decouple it from the number of 
+        if (!JoystickMoveLock)
+        {
+            if (Input.GetButtonDown("Fire1"))
+            {
+                ActiveButton[MyCount] = true;
+                Submited = true;
+                ClickedButton(MyCount);
+            }
+            
+            if (Input.GetAxisRaw("Vertical") > 0.2f)
+            {
+                if (!Submited)
+                {
+                    JoystickMoveLock = true;
+                    MyCount--;
+                    if (MyCount < 0)
+                    {
+                        MyCount = ((Array)ButtonNames).Length - 1;
+                    }
+                }
+            }
+            if (Input.GetAxisRaw("Vertical") < -0.2f)
+            {
+                if (!Submited)
+                {
+                    JoystickMoveLock = true;
+                    MyCount++;
+                    if (MyCount > ((Array)ButtonNames).Length - 1)
+                    {
+                        MyCount = 0;
+                    }
+                }
+            }
+        }
+        
+        // Unlocks only after the axis returns inside the ±0.2 dead zone.
+        if (!(Input.GetAxisRaw("Vertical") > 0.2f) &&
+            !(Input.GetAxisRaw("Vertical") < -0.2f))
+        {
+          JoystickMoveLock = false;
+        }
+        
+        // Fades the background in at 0.8 alpha per second, up to 0.7.
+        if (isLoading &&
+            !(guiLoadingBg.color.a >= 0.7f))
+        {
+            float alpha;
+            Color color;
+            alpha = (guiLoadingBg.color.a + (((float)Time.deltaTime) * 0.8f));
+            color = guiLoadingBg.color;
+            float newAlpha;
+            color.a = newAlpha = alpha;
+            Color newColor;
+            guiLoadingBg.color = newColor = color;
+        }
+    }
+    
+    public virtual void ClickedButton(int num)
+    {
+        MonoBehaviour.print(RuntimeServices.op_Addition("Clicked button ", num));
+        int choice;
+        choice = num;
+        if (choice == 0)
+        {
+            // The loading text is shown at full alpha and the background at 0.3 before LoadLevel,
+            // so the overlay is visible while the scene loads.
+            isLoading = true;
+            
+            // Text
+            float textAlpha;
+            Color textColor;
+            textAlpha = 1f;
+            textColor = guiLoadingText.color;
+            float newTextAlpha;
+            textColor.a = newTextAlpha = textAlpha;
+            Color newTextColor;
+            guiLoadingText.color = newTextColor = textColor;
+            
+            // Loading BG
+            float bgAlpha;
+            Color bgColor;
+            bgAlpha = 0.3f;
+            bgColor = guiLoadingBg.color;
+            float newBgAlpha;
+            bgColor.a = newBgAlpha = bgAlpha;
+            Color newBgColor;
+            guiLoadingBg.color = newBgColor = bgColor;
+            
+            Application.LoadLevel("main_gameplay");
+        }
+        else if (choice == 1)
+        {
+            isLoading = true;
+            
+            // Text
+            float textAlpha;
+            Color textColor;
+            textAlpha = 1f;
+            textColor = guiLoadingText.color;
+            float newTextAlpha;
+            textColor.a = newTextAlpha = textAlpha;
+            Color newTextColor;
+            guiLoadingText.color = newTextColor = textColor;
+
+            // Loading BG
+            float bgAlpha;
+            Color bgColor;
+            bgAlpha = 0.3f;
+            bgColor = guiLoadingBg.color;
+            float newBgAlpha;
+            bgColor.a = newBgAlpha = bgAlpha;
+            Color newBgColor;
+            guiLoadingBg.color = newBgColor = bgColor;
+            
+            Application.LoadLevel("input_selection");
+        }
+        else if (choice == 2)
+        {
+            Application.Quit();
+        }
+    }
+}
