@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
+using Array = System.Array;
 
 /// <summary>
 /// Pause and end-game menu for the gameplay scene. Menus are groups of buttons switched by id, and

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
+using Array = System.Array;
 
 /// <summary>
 /// Main menu. The button index selects the action: 0 loads main_gameplay, 1 loads input_selection,
