@@ -56,12 +56,7 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Running())
-                if (!b.started && IsRunning(b))
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            Each(null);
             if (Time.timeScale > 0)
             {
                 Each("FixedUpdate");
@@ -125,11 +120,19 @@ namespace UnityEngine
 
         private static bool IsRunning(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.active;
 
+        /// <summary>Calls the method (none for null) on each running behaviour, after its Start if it has not started.</summary>
         private static void Each(string method)
         {
             foreach (MonoBehaviour b in Running())
-                if (IsRunning(b))
+            {
+                if (IsRunning(b) && !b.started)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
+                if (method != null && IsRunning(b))
                     Call(b, method);
+            }
         }
 
         private static MethodInfo Callback(Type type, string method)

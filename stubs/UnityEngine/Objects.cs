@@ -101,7 +101,13 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
-        public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+        public T GetComponent<T>() where T : Component
+        {
+            foreach (Component part in components)
+                if (part is T found)
+                    return found;
+            return null;
+        }
 
         /// <summary>Adds a component; outside a scene build it is awake at once.</summary>
         public Component AddComponent(Type type)

@@ -5,21 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>The box at the object's position, sized by its scale.</summary>
-    public class Collider : Component
-    {
-        internal Vector3 half => new Vector3(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.y), Math.Abs(transform.localScale.z)) / 2;
-
-        internal Vector3 min => transform.position - half;
-
-        internal Vector3 max => transform.position + half;
-
-        internal bool Contains(Vector3 p) => p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
-
-        internal bool Touches(Collider other, float margin) =>
-            min.x - margin < other.max.x && other.min.x - margin < max.x &&
-            min.y - margin < other.max.y && other.min.y - margin < max.y &&
-            min.z - margin < other.max.z && other.min.z - margin < max.z;
-    }
+    public class Collider : Component { }
 
     /// <summary>A body of mass 1; forces and torques act over the next fixed step.</summary>
     public class Rigidbody : Component
@@ -70,13 +56,38 @@ namespace UnityEngine
         private const float ContactMargin = 0.01f;
         private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        private static List<T> Active<T>() where T : Component
+        /// <summary>A collider's box where it stands now.</summary>
+        private struct Box
         {
-            var found = new List<T>();
+            internal Collider collider;
+            internal Vector3 min, max;
+            internal bool moves;
+
+            internal Box(Collider c)
+            {
+                collider = c;
+                moves = c.rigidbody != null;
+                Transform t = c.transform;
+                Vector3 half = new Vector3(Math.Abs(t.localScale.x), Math.Abs(t.localScale.y), Math.Abs(t.localScale.z)) / 2;
+                min = t.position - half;
+                max = t.position + half;
+            }
+
+            internal bool Contains(Vector3 p) => p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
+
+            internal bool Touches(Box other, float margin) =>
+                min.x - margin < other.max.x && other.min.x - margin < max.x &&
+                min.y - margin < other.max.y && other.min.y - margin < max.y &&
+                min.z - margin < other.max.z && other.min.z - margin < max.z;
+        }
+
+        private static List<Box> Boxes()
+        {
+            var boxes = new List<Box>();
             foreach (GameObject o in Engine.objects)
-                if (o.active && o.GetComponent<T>() is T part)
-                    found.Add(part);
-            return found;
+                if (o.active && o.GetComponent<Collider>() is Collider c)
+                    boxes.Add(new Box(c));
+            return boxes;
         }
 
         /// <summary>The nearest collider along the ray, skipping colliders that hold the origin.</summary>
@@ -85,16 +96,16 @@ namespace UnityEngine
             hitInfo = default;
             Vector3 d = direction.normalized;
             float nearest = distance;
-            foreach (Collider c in Active<Collider>())
+            foreach (Box box in Boxes())
             {
-                if (c.Contains(origin))
+                if (box.Contains(origin))
                     continue;
                 float enter = 0, exit = nearest;
-                if (Slab(origin.x, d.x, c.min.x, c.max.x, ref enter, ref exit) && Slab(origin.y, d.y, c.min.y, c.max.y, ref enter, ref exit) &&
-                    Slab(origin.z, d.z, c.min.z, c.max.z, ref enter, ref exit) && enter <= nearest)
+                if (Slab(origin.x, d.x, box.min.x, box.max.x, ref enter, ref exit) && Slab(origin.y, d.y, box.min.y, box.max.y, ref enter, ref exit) &&
+                    Slab(origin.z, d.z, box.min.z, box.max.z, ref enter, ref exit))
                 {
                     nearest = enter;
-                    hitInfo.collider = c;
+                    hitInfo.collider = box.collider;
                 }
             }
             return hitInfo.collider != null;
@@ -113,12 +124,14 @@ namespace UnityEngine
         /// <summary>The colliders whose box comes within the radius of the centre.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return Active<Collider>().FindAll(c =>
+            var found = new List<Collider>();
+            foreach (Box box in Boxes())
             {
-                Vector3 lo = c.min, hi = c.max;
-                Vector3 nearest = new Vector3(Mathf.Clamp(position.x, lo.x, hi.x), Mathf.Clamp(position.y, lo.y, hi.y), Mathf.Clamp(position.z, lo.z, hi.z));
-                return (nearest - position).magnitude <= radius;
-            }).ToArray();
+                Vector3 nearest = new Vector3(Mathf.Clamp(position.x, box.min.x, box.max.x), Mathf.Clamp(position.y, box.min.y, box.max.y), Mathf.Clamp(position.z, box.min.z, box.max.z));
+                if ((nearest - position).magnitude <= radius)
+                    found.Add(box.collider);
+            }
+            return found.ToArray();
         }
 
         /// <summary>
@@ -128,43 +141,18 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(float dt)
         {
-            List<Collider> colliders = Active<Collider>();
-            foreach (Rigidbody body in Active<Rigidbody>())
-            {
-                Vector3 push = body.force * dt;
-                body.velocity += push;
-                body.angularVelocity += body.torque * dt;
-                body.force = body.torque = Vector3.zero;
-                body.ClampSpin();
-                if (body.useGravity)
-                    body.velocity.y -= Gravity * dt;
-                Transform t = body.transform;
-                float oldY = t.position.y;
-                t.position += body.velocity * dt;
-                Collider own = body.GetComponent<Collider>();
-                if (own == null || body.velocity.y > 0 || !FindSupport(own, colliders, oldY, out float top))
-                    continue;
-                Vector3 half = own.half;
-                t.position.y = top + half.y;
-                body.velocity.y = 0;
-                // A sideways push on a resting body turns into spin, so it rolls that way.
-                body.angularVelocity += Vector3.Cross(Vector3.up, new Vector3(push.x, 0, push.z)) / half.x;
-                body.ClampSpin();
-                Vector3 roll = Vector3.Cross(body.angularVelocity, Vector3.up) * half.x;
-                body.velocity.x = roll.x;
-                body.velocity.z = roll.z;
-            }
+            List<Box> boxes = Boxes();
+            foreach (GameObject o in Engine.objects.ToArray())
+                if (o.active && o.rigidbody is Rigidbody body)
+                    Move(body, dt, boxes);
+            boxes = Boxes();
             var now = new HashSet<(Collider, Collider)>();
-            var handled = new HashSet<Collider>();
-            foreach (Collider a in colliders)
-            {
-                if (a.rigidbody == null)
-                    continue;
-                handled.Add(a);
-                foreach (Collider b in colliders)
-                    if (!handled.Contains(b) && a.Touches(b, ContactMargin))
-                        now.Add((a, b));
-            }
+            for (int i = 0; i < boxes.Count; i++)
+                if (boxes[i].moves)
+                    for (int j = 0; j < boxes.Count; j++)
+                        // A pair of bodies is taken once, when the first of the two comes up.
+                        if (j != i && !(j < i && boxes[j].moves) && boxes[i].Touches(boxes[j], ContactMargin))
+                            now.Add((boxes[i].collider, boxes[j].collider));
             HashSet<(Collider, Collider)> before = contacts;
             contacts = now;
             foreach ((Collider a, Collider b) in now)
@@ -175,20 +163,41 @@ namespace UnityEngine
                 }
         }
 
+        private static void Move(Rigidbody body, float dt, List<Box> boxes)
+        {
+            Vector3 push = body.force * dt;
+            body.velocity += push;
+            body.angularVelocity += body.torque * dt;
+            body.force = body.torque = Vector3.zero;
+            body.ClampSpin();
+            if (body.useGravity)
+                body.velocity.y -= Gravity * dt;
+            Transform t = body.transform;
+            float oldY = t.position.y;
+            t.position += body.velocity * dt;
+            Collider own = body.GetComponent<Collider>();
+            if (own == null || body.velocity.y > 0 || !FindSupport(new Box(own), boxes, oldY, out float top))
+                return;
+            float radius = Math.Abs(t.localScale.x) / 2;
+            t.position.y = top + Math.Abs(t.localScale.y) / 2;
+            body.velocity.y = 0;
+            // A sideways push on a resting body turns into spin, so it rolls that way.
+            body.angularVelocity += Vector3.Cross(Vector3.up, new Vector3(push.x, 0, push.z)) / radius;
+            body.ClampSpin();
+            Vector3 roll = Vector3.Cross(body.angularVelocity, Vector3.up) * radius;
+            body.velocity.x = roll.x;
+            body.velocity.z = roll.z;
+        }
+
         /// <summary>The highest collider top under the box that lies between its bottom and its centre.</summary>
-        private static bool FindSupport(Collider own, List<Collider> colliders, float oldCentreY, out float top)
+        private static bool FindSupport(Box own, List<Box> boxes, float oldCentreY, out float top)
         {
             top = float.MinValue;
-            Vector3 p = own.transform.position, half = own.half;
-            foreach (Collider c in colliders)
-            {
-                if (c == own)
-                    continue;
-                Vector3 lo = c.min, hi = c.max;
-                bool under = lo.x < p.x + half.x && hi.x > p.x - half.x && lo.z < p.z + half.z && hi.z > p.z - half.z;
-                if (under && hi.y >= p.y - half.y && hi.y <= Math.Max(oldCentreY, p.y) && hi.y > top)
-                    top = hi.y;
-            }
+            float centreY = Math.Max(oldCentreY, (own.min.y + own.max.y) / 2);
+            foreach (Box c in boxes)
+                if (c.collider != own.collider && c.min.x < own.max.x && c.max.x > own.min.x && c.min.z < own.max.z && c.max.z > own.min.z &&
+                    c.max.y >= own.min.y && c.max.y <= centreY && c.max.y > top)
+                    top = c.max.y;
             return top > float.MinValue;
         }
 
