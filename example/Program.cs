@@ -26,6 +26,7 @@ public static class Host
         Engine.Scenes = Scenes.Names;
         Engine.BuildScene = Scenes.Build;
         Engine.quit = false;
+        Time.timeScale = 1f;
         Input.axes.Clear();
         Input.joystickNames = new string[0];
         Application.LoadLevel(scene);
