@@ -105,7 +105,8 @@ public class RuleTests
         Play.Until(() => GameObject.Find("Stalker(Clone)") != null, 15);
         Play.Do("wait 1.3");
         Vector3 toBall = Play.Position("Ball1") - Play.Position("Stalker(Clone)");
-        Assert.True(Vector3.Dot(Play.Find<Rigidbody>("Stalker(Clone)").velocity, new Vector3(toBall.x, 0, toBall.z)) > 1);
+        Vector3 rolling = Play.Find<Rigidbody>("Stalker(Clone)").velocity;
+        Assert.True(rolling.x * toBall.x + rolling.z * toBall.z > 1);
     }
 
     [Fact]

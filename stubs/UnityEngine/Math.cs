@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float Distance(Vector2 a, Vector2 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -39,8 +37,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
@@ -152,10 +148,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        /// <summary>Setting the seed restarts the sequence.</summary>
-        public static int seed { set => generator = new System.Random(value); }
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>From min up to max - 1; min when max is not above it.</summary>
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
