@@ -67,12 +67,9 @@ namespace UnityEngine
             Resume(false);
             GUI.BeginFrame();
             Each("OnGUI");
-            foreach (var pending in destroys.ToArray())
-                if (pending.due <= Time.time)
-                {
-                    destroys.Remove(pending);
-                    Remove(pending.target);
-                }
+            foreach (var pending in destroys.FindAll(p => p.due <= Time.time))
+                Remove(pending.target);
+            destroys.RemoveAll(p => p.due <= Time.time);
             Input.EndFrame();
         }
 
