@@ -132,19 +132,29 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The script's method of that name with at most one parameter, preferring one; cached.</summary>
         private static MethodInfo Callback(Type type, string method)
         {
             if (!callbacks.TryGetValue((type, method), out MethodInfo found))
-                callbacks[(type, method)] = found = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            {
+                foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (m.Name == method && m.GetParameters().Length <= 1 && (found == null || m.GetParameters().Length == 1))
+                        found = m;
+                callbacks[(type, method)] = found;
+            }
             return found;
         }
+
+        /// <summary>Calls the method, passing the value when it takes one.</summary>
+        private static void Invoke(MethodInfo callback, Component part, object value) =>
+            callback.Invoke(part, callback.GetParameters().Length == 0 ? null : new[] { value });
 
         /// <summary>Calls the script's method of that name, if it has one, printing what it throws.</summary>
         internal static void Call(MonoBehaviour b, string method)
         {
             MethodInfo callback = Callback(b.GetType(), method);
             if (callback != null)
-                Guard(() => callback.Invoke(b, null));
+                Guard(() => Invoke(callback, b, null));
         }
 
         /// <summary>Runs the action; an exception is printed and the frame goes on.</summary>
@@ -171,16 +181,13 @@ namespace UnityEngine
             {
                 if (!(part is MonoBehaviour))
                     continue;
-                MethodInfo chosen = null;
-                foreach (MethodInfo m in part.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (m.Name == method && m.GetParameters().Length <= 1 && (chosen == null || m.GetParameters().Length == 1))
-                        chosen = m;
-                if (chosen == null)
+                MethodInfo callback = Callback(part.GetType(), method);
+                if (callback == null)
                     continue;
                 found = true;
                 try
                 {
-                    chosen.Invoke(part, chosen.GetParameters().Length == 0 ? null : new[] { value });
+                    Invoke(callback, part, value);
                 }
                 catch (TargetInvocationException e)
                 {
