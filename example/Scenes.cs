@@ -162,11 +162,11 @@ public static class Scenes
 
         GameObject shadow = Prefab("Shadow", "Untagged", typeof(shadowfollow));
         GameObject splatter = Prefab("Splatter", "Untagged", typeof(ParticleSystem));
-        GameObject snowball = Prefab("Snowball", "Untagged", typeof(Rigidbody), typeof(Collider), typeof(SplatterOnCollision), typeof(SnowObjShrink));
+        GameObject snowball = Prefab("Snowball", "Untagged", typeof(Rigidbody), typeof(Collider), typeof(SplatterOnCollision), typeof(SnowObjShrink), typeof(DestroyOnFall));
         snowball.GetComponent<SplatterOnCollision>().splatterParticles = splatter;
         GameObject bomb = Prefab("Bomb", "Untagged", typeof(Rigidbody), typeof(Collider), typeof(Renderer), typeof(BombTimer));
         bomb.GetComponent<BombTimer>().splatterParticles = splatter;
-        GameObject shroom = Prefab("Shroom", "Untagged", typeof(Rigidbody), typeof(Collider), typeof(Renderer), typeof(AudioSource), typeof(PinballShroomHead), typeof(PinballShroomBase));
+        GameObject shroom = Prefab("Shroom", "Untagged", typeof(Rigidbody), typeof(Collider), typeof(Renderer), typeof(AudioSource), typeof(PinballShroomHead), typeof(PinballShroomBase), typeof(DestroyOnFall));
         shroom.GetComponent<PinballShroomHead>().shroomBaseObject = shroom;
 
         StalkerSpawn stalkers = Add<StalkerSpawn>("StalkerSpawn");

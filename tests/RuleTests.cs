@@ -122,6 +122,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void ASnowballThatFallsOffTheArenaIsRemovedHalfASecondLater()
+    {
+        Play.Start("main_gameplay");
+        Play.Calm();
+        GameObject prefab = Play.Find<SnowManager>("SnowManager").snowLauncher1.GetComponent<SnowLaunch>().snowObjPrefab;
+        GameObject snowball = (GameObject)Object.Instantiate(prefab, new Vector3(20, -12, 0), Quaternion.identity);
+        Play.Do("wait 0.3");
+        Assert.True(snowball != null);
+        Play.Do("wait 0.3");
+        Assert.True(snowball == null);
+    }
+
+    [Fact]
     public void ShroomsDieOnTheFloorAndPushBallsAway()
     {
         Play.Start("main_gameplay");
