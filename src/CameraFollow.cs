@@ -29,7 +29,7 @@ public class CameraFollow : MonoBehaviour {
 		transform.LookAt(newLookAt, Vector3.up);
 		
 		CreateArena createArena = (CreateArena) FindObjectOfType(typeof(CreateArena));
-		var touchDistance = 10;
+		var touchDistance = 4;
 		// With 14 tiles of size 1, floorWidth/2 is integer 7, so the extremes are x = 7 and -7 and
 		// the easing zones start at -3 and 3.
 		var offsetExtreme = CreateArena.floorCenterPosition.x + (CreateArena.floorWidth/2)*createArena.getFloorBoxSize();
@@ -40,8 +40,8 @@ public class CameraFollow : MonoBehaviour {
 		if( objectToFollow.position.x >= offsetLeft ){
 			var xDistance = Mathf.Abs(objectToFollow.position.x - offsetLeft)/Mathf.Abs(offsetExtreme - offsetLeft);
 			var firstEased = xDistance*xDistance;
-			// touchDistance/2 is integer 5. At the extreme, firstEased = 1 and the camera targets
-			// offsetLeft + 5, so it moves less than the player.
+			// touchDistance/2 is integer 2. At the extreme, firstEased = 1 and the camera targets
+			// offsetLeft + 2, so it moves less than the player.
 			var secondEased = offsetLeft + (touchDistance/2*firstEased);
 			desiredCameraX = secondEased;
 		} else if (objectToFollow.position.x <= offsetRight){

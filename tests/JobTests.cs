@@ -111,6 +111,7 @@ public class JobTests
         Play.Do("axis Horizontal 1", "wait 1");
         Vector3 rolled = Play.Position("Ball1");
         Assert.True(rolled.x < -1 && rolled.y == 2, "ball at " + rolled);
+        Assert.Equal(rolled.x, Play.Find<CameraFollow>("Main Camera").desiredCameraX, 0.2);
         Play.Do("axis Horizontal 0", "button Fire1", "wait 0.1");
         Assert.True(Play.Position("Ball1").y > 2.3f);
     }
