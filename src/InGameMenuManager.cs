@@ -335,6 +335,7 @@ public class InGameMenuManager : MonoBehaviour
         else
         {
             isLoadingLevel = true;
+            Time.timeScale = 1f;
             Application.LoadLevel("main_menu_desk");
         }
     }

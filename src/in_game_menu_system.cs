@@ -587,7 +587,7 @@ public class in_game_menu_system : MonoBehaviour
         }
         
         /// <summary>
-        /// Goes to the main menu without resetting timeScale, so it stays at 0 if it was paused.
+        /// Sets time back to 1 before going to the main menu, because timeScale is 0 while paused.
         /// </summary>
         public IEnumerator Invoke()
         {
@@ -610,6 +610,7 @@ public class in_game_menu_system : MonoBehaviour
             Color newColor1;
             owner.guiLoadingBg.color = newColor1 = bgColor;
             
+            Time.timeScale = 1f;
             Application.LoadLevel("main_menu_desk");
             return null;
         }

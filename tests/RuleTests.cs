@@ -235,6 +235,7 @@ public class RuleTests
         Assert.Contains("text txtPaused: \"Paused\"", Host.Show());
         Play.Do("button Fire1", "axis Vertical 1", "axis Vertical 0", "button Fire1", "wait 0.02");
         Assert.Equal("main_menu_desk", Play.Scene);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -262,9 +263,10 @@ public class RuleTests
         Assert.DoesNotContain("txtYesNo:", Host.Show());
         Play.Do("click BtnExit", "click BtnOk");
         Play.Find<InGameMenuManager>("TouchMenu").Resume();
-        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Play.Find<GameManagement>("GameManagement").isGameRunning);
         Play.Do("wait 0.02");
         Assert.Equal("main_menu_desk", Play.Scene);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
