@@ -57,7 +57,7 @@ public class keymanager : MonoBehaviour {
 					float torqueValueZ = thrustVector.y;
 					float ballSpeed = 8.5f;
 					// Input x spins about z and input y about negative x, so pushing up rolls the
-					// ball forward along z.
+					// ball along -z, away from the camera.
 					gameObject.rigidbody.AddTorque( new Vector3(-torqueValueZ,0,torqueValueX)*ballSpeed);
 				}
 				
