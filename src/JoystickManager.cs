@@ -51,7 +51,8 @@ public class JoystickManager : UnityEngine.MonoBehaviour {
     /// per rendered frame.
     /// </summary>
     public void FixedUpdate() {
-        if (!IsTouchPossible()) return;
+        // Only Update counts the warm-up down, so it lasts its full second.
+        if (!gameManagementInst.isGameRunning || initWarmup > 0) return;
         int touchCount = UnityEngine.Input.touchCount;
         for (int i = 0; i < touchCount; i++) {
             UnityEngine.Touch touch = UnityEngine.Input.GetTouch(i);
@@ -68,7 +69,9 @@ public class JoystickManager : UnityEngine.MonoBehaviour {
             // A new touch re-anchors the joystick centre. It is clamped so the centre ring plus
             // half the finger stays on screen. For example, with a 100 px centre radius and a 50
             // px finger radius the margin is 125, so a touch at x=40 puts the centre at x=125.
-            if (touch.phase == UnityEngine.TouchPhase.Began) {
+            // A frame may pass with no physics step, so a touch also re-anchors while the joystick
+            // is hidden, in case its Began was not seen here.
+            if (touch.phase == UnityEngine.TouchPhase.Began || centerColor.a == 0) {
                 float marginX = joystickCenterRadiusPixels + joystickFingerRadiusPixels / 2;
                 float marginY = joystickCenterRadiusPixels + joystickFingerRadiusPixels / 2;
                 if (touchPosition.x - marginX < 0) centerCoordiantes.x = 0 + marginX; else if (touchPosition.x + marginX > UnityEngine.Screen.width) centerCoordiantes.x = UnityEngine.Screen.width - marginX; else centerCoordiantes.x = touchPosition.x;
