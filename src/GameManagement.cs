@@ -230,14 +230,14 @@ public class GameManagement : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Shuffles in place by swapping each slot with a random earlier slot. Range(0, num) excludes
-    /// num for integers, and for num 0 returns 0, so slot 0 swaps with itself.
+    /// Shuffles in place by swapping each slot with a random slot up to and including itself.
+    /// Range(0, num + 1) excludes num + 1 for integers.
     /// </summary>
     public static void RandomizeArray(UnityScript.Lang.Array arr)
     {
         for (var num = 0; num < arr.length; num++)
         {
-            var n = UnityEngine.Random.Range(0, num);
+            var n = UnityEngine.Random.Range(0, num + 1);
             var local = arr[num];
             arr[num] = arr[n];
             arr[n] = local;
