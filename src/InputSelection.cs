@@ -204,7 +204,7 @@ public class InputSelection : UnityEngine.MonoBehaviour
                     guiTexture2.texture = imgKeyboard;
                     guiText1.text = "Keyboard";
                 }
-                else if (UnityEngine.Input.GetJoystickNames()[num2 - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[num2 - 1] == System.String.Empty)
+                else if (num2 <= UnityEngine.Input.GetJoystickNames().Length && (UnityEngine.Input.GetJoystickNames()[num2 - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[num2 - 1] == System.String.Empty))
                 {
                     guiTexture2.texture = imgNexusRemote;
                     guiText1.text = "Nexus Remote";
@@ -212,7 +212,7 @@ public class InputSelection : UnityEngine.MonoBehaviour
                 else
                 {
                     guiTexture2.texture = imgGamepad;
-                    guiText1.text = UnityEngine.Input.GetJoystickNames()[num2 - 1];
+                    guiText1.text = num2 <= UnityEngine.Input.GetJoystickNames().Length ? UnityEngine.Input.GetJoystickNames()[num2 - 1] : System.String.Empty;
                     UnityScript.Lang.UnityRuntimeServices.Update(enumerator, num2);
                 }
                 guiText2.text = System.String.Empty;
