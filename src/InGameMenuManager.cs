@@ -53,6 +53,8 @@ public class InGameMenuManager : MonoBehaviour
 
     private int _winningPlayerSaved;
 
+    private bool _isNewHighscore;
+
     public virtual void Start()
     {
         HideAd.DoHideAd();
@@ -204,9 +206,10 @@ public class InGameMenuManager : MonoBehaviour
             txtHighscoreCaption.material.color = Color.white;
             float num = (float)Preferences.getCurrentHighscore();
             // The test is strictly greater, so a tie keeps the old best. The stored best line is
-            // shown only when it was not beaten.
-            if (gameManagementInst.survivalTime > num)
+            // shown only when it was not beaten. A rebuild after a cancel keeps the new-best message.
+            if (_isNewHighscore || gameManagementInst.survivalTime > num)
             {
+                _isNewHighscore = true;
                 txtHighscoreCaption.text = GetWinningMessage(winningPlayer, true);
                 Preferences.setCurrentHighscore(gameManagementInst.survivalTime);
             }
