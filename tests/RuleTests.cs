@@ -116,6 +116,7 @@ public class RuleTests
         Play.Challenge(Play.Calm(), 1);
         Play.Do("wait 5");
         GameObject[] snow = Engine.Objects.Where(o => o.name == "Snowball(Clone)").ToArray();
+        Play.Do("wait 0.02");
         Assert.NotEmpty(snow);
         Assert.Contains(snow, s => s.GetComponent<SplatterOnCollision>().numberOfLifes < 10 && (s.transform.position - Play.Position("Ball1")).magnitude < 2);
         Assert.All(snow, s => Assert.True(s.transform.localScale.x < 1));
@@ -167,7 +168,9 @@ public class RuleTests
         Play.Calm();
         Play.Do("touch 1000 200 Began", "wait 0.1");
         Assert.Equal(2f, Play.Position("Ball1").y);
-        Play.Do("wait 1", "touch 40 40 Began");
+        Play.Do("touch 300 300 Began", "wait 1", "touch 300 300 Stationary");
+        Assert.Equal(300f, Play.Find<JoystickManager>("Joystick").centerCoordiantes.x, 3);
+        Play.Do("touch 300 300 Ended", "touch 40 40 Began");
         Vector2 centre = Play.Find<JoystickManager>("Joystick").centerCoordiantes;
         Assert.Equal(135f, centre.x, 3);
         Assert.Equal(135f, centre.y, 3);
