@@ -42,7 +42,7 @@ public class GameManagement : UnityEngine.MonoBehaviour
         timerForNextChallenge = timeBetweenChallengesLvl1;
     }
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         UnityEngine.Time.timeScale = 1f;
         isGameRunning = true;
@@ -57,7 +57,7 @@ public class GameManagement : UnityEngine.MonoBehaviour
         UpdateChallenge();
     }
 
-    public new virtual void Update()
+    public virtual void Update()
     {
         // Runs before the timer so the frame a player falls on does not add survival time or
         // switch challenges.
@@ -67,8 +67,7 @@ public class GameManagement : UnityEngine.MonoBehaviour
             DoProductionGameActions();
             survivalTime = survivalTime + UnityEngine.Time.deltaTime;
         }
-        ((UnityEngine.Component) guiSurvivalTime).guiText.text = FormatSeconds(survivalTime);
-        return;
+        guiSurvivalTime.guiText.text = FormatSeconds(survivalTime);
     }
 
     /// <summary>
@@ -78,14 +77,14 @@ public class GameManagement : UnityEngine.MonoBehaviour
     public static System.String FormatSeconds(System.Single elapsed)
     {
         // The cast truncates toward zero, so partial hundredths are dropped rather than rounded.
-        System.Int32 num1 = ((System.Int32) (elapsed * 100f));
-        System.Int32 num2 = num1 / 6000;
-        System.Int32 num3 = num1 % 6000 / 100;
-        System.Int32 num4 = num1 % 100;
-        return string.Format("{0:00}:{1:00}.{2:00}", num2, num3, num4);
+        System.Int32 hundredths = (System.Int32) (elapsed * 100f);
+        System.Int32 minutes = hundredths / 6000;
+        System.Int32 secs = hundredths % 6000 / 100;
+        System.Int32 hunds = hundredths % 100;
+        return string.Format("{0:00}:{1:00}.{2:00}", minutes, secs, hunds);
     }
 
-    public new virtual void DebugGameModes()
+    public virtual void DebugGameModes()
     {
         UnityEngine.GameObject.Find("SnowManager").SendMessage("DeactivateLaunchers");
         ((SnowManager) UnityEngine.GameObject.Find("SnowManager").GetComponent(typeof (SnowManager))).enabled = false;
@@ -94,7 +93,6 @@ public class GameManagement : UnityEngine.MonoBehaviour
         ((StalkerSpawn) UnityEngine.GameObject.Find("StalkerSpawn").GetComponent(typeof (StalkerSpawn))).enabled = false;
         ((AngryBallSpawn) UnityEngine.GameObject.Find("AngryBallSpawn").GetComponent(typeof (AngryBallSpawn))).enabled = false;
         ((PinballSpawn) UnityEngine.GameObject.Find("PinballSpawn").GetComponent(typeof (PinballSpawn))).enabled = false;
-        return;
     }
 
     /// <summary>
@@ -103,13 +101,12 @@ public class GameManagement : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void SetupChallengeOrderArray()
     {
-        for (var num = 0; num < challengeOrderArray.length; num++)
-            challengeOrderArray[num] = num + 1;
+        for (var i = 0; i < challengeOrderArray.length; i++)
+            challengeOrderArray[i] = i + 1;
         RandomizeArray(challengeOrderArray);
-        return;
     }
 
-    public new virtual void DoProductionGameActions()
+    public virtual void DoProductionGameActions()
     {
         // Switch happens before the decrement, so the counter runs one frame below zero before
         // resetting.
@@ -128,14 +125,13 @@ public class GameManagement : UnityEngine.MonoBehaviour
             UpdateChallenge();
         }
         timerForNextChallenge = timerForNextChallenge - UnityEngine.Time.deltaTime;
-        return;
     }
 
     /// <summary>
     /// Disables every hazard first so only the one matched below is running. The order array is a
     /// permutation, so exactly one branch matches when currentChallenge is between 1 and 6.
     /// </summary>
-    public new virtual void UpdateChallenge()
+    public virtual void UpdateChallenge()
     {
         UnityEngine.GameObject.Find("SnowManager").SendMessage("DeactivateLaunchers");
         ((SnowManager) UnityEngine.GameObject.Find("SnowManager").GetComponent(typeof (SnowManager))).enabled = false;
@@ -145,77 +141,74 @@ public class GameManagement : UnityEngine.MonoBehaviour
         ((AngryBallSpawn) UnityEngine.GameObject.Find("AngryBallSpawn").GetComponent(typeof (AngryBallSpawn))).enabled = false;
         ((PinballSpawn) UnityEngine.GameObject.Find("PinballSpawn").GetComponent(typeof (PinballSpawn))).enabled = false;
         // Stays empty if no slot matches, which clears the description text.
-        System.String str1 = System.String.Empty;
+        System.String description = System.String.Empty;
         if (currentChallenge == ((System.Int32) challengeOrderArray[0]))
         {
             ((StalkerSpawn) UnityEngine.GameObject.Find("StalkerSpawn").GetComponent(typeof (StalkerSpawn))).enabled = true;
-            str1 = StalkerSpawn.GetLevelDescription(currentLevel);
+            description = StalkerSpawn.GetLevelDescription(currentLevel);
         }
         else if (currentChallenge == ((System.Int32) challengeOrderArray[1]))
         {
             ((SnowManager) UnityEngine.GameObject.Find("SnowManager").GetComponent(typeof (SnowManager))).enabled = true;
-            str1 = SnowManager.GetLevelDescription(currentLevel);
+            description = SnowManager.GetLevelDescription(currentLevel);
         }
         else if (currentChallenge == ((System.Int32) challengeOrderArray[2]))
         {
             ((BombSpawn) UnityEngine.GameObject.Find("BombSpawn").GetComponent(typeof (BombSpawn))).enabled = true;
-            str1 = BombSpawn.GetLevelDescription(currentLevel);
+            description = BombSpawn.GetLevelDescription(currentLevel);
         }
         else if (currentChallenge == ((System.Int32) challengeOrderArray[3]))
         {
             ((DecaySpawn) UnityEngine.GameObject.Find("DecaySpawn").GetComponent(typeof (DecaySpawn))).enabled = true;
-            str1 = DecaySpawn.GetLevelDescription(currentLevel);
+            description = DecaySpawn.GetLevelDescription(currentLevel);
         }
         else if (currentChallenge == ((System.Int32) challengeOrderArray[4]))
         {
             ((AngryBallSpawn) UnityEngine.GameObject.Find("AngryBallSpawn").GetComponent(typeof (AngryBallSpawn))).enabled = true;
-            str1 = AngryBallSpawn.GetLevelDescription(currentLevel);
+            description = AngryBallSpawn.GetLevelDescription(currentLevel);
         }
         else if (currentChallenge == ((System.Int32) challengeOrderArray[5]))
         {
             ((PinballSpawn) UnityEngine.GameObject.Find("PinballSpawn").GetComponent(typeof (PinballSpawn))).enabled = true;
-            str1 = PinballSpawn.GetLevelDescription(currentLevel);
+            description = PinballSpawn.GetLevelDescription(currentLevel);
         }
-        ((UnityEngine.Component) guiLevelNumber).guiText.text = "Level " + currentLevel;
-        ((UnityEngine.Component) guiChallengeDesc).guiText.text = str1;
-        return;
+        guiLevelNumber.guiText.text = "Level " + currentLevel;
+        guiChallengeDesc.guiText.text = description;
     }
 
     /// <summary>
     /// Only the first fall counts; after that isGameRunning stays false and this returns early.
     /// </summary>
-    public new virtual void CheckIfEndGame()
+    public virtual void CheckIfEndGame()
     {
         if (!isGameRunning)
             return;
         // Fall height: any player whose y drops below -10 has fallen off.
-        int num = -10;
+        int fallHeight = -10;
         if (numberOfPlayers == 1)
         {
             // In single-player mode the end screen receives -1.
-            if (!(player1Object.transform.position.y >= num))
+            if (!(player1Object.transform.position.y >= fallHeight))
             {
                 isGameRunning = false;
-                ((UnityEngine.Component) inGameMenuSystem).SendMessage("ShowEndGame", -1);
+                inGameMenuSystem.SendMessage("ShowEndGame", -1);
             }
         }
-        else if (!(player1Object.transform.position.y >= num))
+        else if (!(player1Object.transform.position.y >= fallHeight))
         {
             isGameRunning = false;
-            ((UnityEngine.Component) inGameMenuSystem).SendMessage("ShowEndGame", 2);
+            inGameMenuSystem.SendMessage("ShowEndGame", 2);
         }
-        else if (!(player2Object == null) && !(player2Object.transform.position.y >= num))
+        else if (!(player2Object == null) && !(player2Object.transform.position.y >= fallHeight))
         {
             isGameRunning = false;
-            ((UnityEngine.Component) inGameMenuSystem).SendMessage("ShowEndGame", 1);
+            inGameMenuSystem.SendMessage("ShowEndGame", 1);
         }
-        return;
     }
 
     public virtual void ResetPlayerCalamityTargetIncrease()
     {
         playerCalamityTarget = UnityEngine.Random.Range(1, numberOfPlayers + 1);
-        return;
     }
 
     /// <summary>
@@ -231,23 +224,21 @@ public class GameManagement : UnityEngine.MonoBehaviour
 
     /// <summary>
     /// Shuffles in place by swapping each slot with a random slot up to and including itself.
-    /// Range(0, num + 1) excludes num + 1 for integers.
+    /// Range(0, i + 1) excludes i + 1 for integers.
     /// </summary>
     public static void RandomizeArray(UnityScript.Lang.Array arr)
     {
-        for (var num = 0; num < arr.length; num++)
+        for (var i = 0; i < arr.length; i++)
         {
-            var n = UnityEngine.Random.Range(0, num + 1);
-            var local = arr[num];
-            arr[num] = arr[n];
-            arr[n] = local;
+            var j = UnityEngine.Random.Range(0, i + 1);
+            var temp = arr[i];
+            arr[i] = arr[j];
+            arr[j] = temp;
         }
-        return;
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
-        return;
     }
 
     /// <summary>
@@ -257,6 +248,5 @@ public class GameManagement : UnityEngine.MonoBehaviour
     {
         PLAYER_PREF_HIGHSCORE = "highscore";
         PLAYER_PREF_TUTSHOWN = "tutshown";
-        return;
     }
 }

@@ -21,12 +21,11 @@ public class InputManagerCustom
     {
         // Slot i holds player i+1's controller; -1 means unassigned.
         playerControllers = new UnityScript.Lang.Array(new System.Object[]{-1, -1});
-        return;
     }
 
     public static InputManagerCustom GetInstance()
     {
-        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator((System.Object) Instance, null))
+        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Instance, null))
             Instance = new InputManagerCustom();
         return Instance;
     }
@@ -42,64 +41,59 @@ public class InputManagerCustom
     public virtual void AssignControllerToPlayer(System.Int32 player, System.Int32 controller)
     {
         playerControllers[player - 1] = controller;
-        return;
     }
 
     public virtual void ResetControllerSets()
     {
         playerControllers = new UnityScript.Lang.Array(new System.Object[]{-1, -1});
-        return;
     }
 
     public virtual System.Boolean GetKeyJump(System.Int32 player)
     {
-        System.Boolean flag;
+        System.Boolean jump;
         // Player -1 reads the default Unity input instead of a player's assigned controller.
         if (player == -1)
-            flag = UnityEngine.Input.GetButtonDown("Fire1");
+            jump = UnityEngine.Input.GetButtonDown("Fire1");
         else
         {
-            int num = GetPlayerController(player);
-            int num2 = num;
+            int controller = GetPlayerController(player);
             // Any unrecognized id, including -1, yields false.
-            flag = (num2 == KEYBOARD ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space) : num2 == JOY1 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick1Button0) : num2 == JOY2 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick2Button0) : num2 == JOY3 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick3Button0) : num2 == JOY4 && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick4Button0));
+            jump = (controller == KEYBOARD ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space) : controller == JOY1 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick1Button0) : controller == JOY2 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick2Button0) : controller == JOY3 ? UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick3Button0) : controller == JOY4 && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick4Button0));
         }
-        return flag;
+        return jump;
     }
 
     public virtual System.Single GetAxisHorizontal(System.Int32 player)
     {
-        System.Single num;
+        System.Single axis;
         if (player == -1)
-            num = UnityEngine.Input.GetAxis("Horizontal");
+            axis = UnityEngine.Input.GetAxis("Horizontal");
         else
         {
-            int num2 = GetPlayerController(player);
+            int controller = GetPlayerController(player);
             // A joystick reported as "Nexus Remote" or with an empty name reads from the keyboard
             // axis instead. The bounds check keeps the name lookup inside the list.
-            if (num2 <= UnityEngine.Input.GetJoystickNames().Length && num2 > 0 && (UnityEngine.Input.GetJoystickNames()[num2 - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[num2 - 1] == System.String.Empty))
+            if (controller <= UnityEngine.Input.GetJoystickNames().Length && controller > 0 && (UnityEngine.Input.GetJoystickNames()[controller - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[controller - 1] == System.String.Empty))
                 return UnityEngine.Input.GetAxis("HorizontalKeyboard");
-            int num3 = num2;
             // Unknown ids return 0, meaning no movement.
-            num = num3 == KEYBOARD ? UnityEngine.Input.GetAxis("HorizontalKeyboard") : num3 == JOY1 ? UnityEngine.Input.GetAxis("HorizontalJoy1") : num3 == JOY2 ? UnityEngine.Input.GetAxis("HorizontalJoy2") : num3 == JOY3 ? UnityEngine.Input.GetAxis("HorizontalJoy3") : num3 == JOY4 ? UnityEngine.Input.GetAxis("HorizontalJoy4") : 0f;
+            axis = controller == KEYBOARD ? UnityEngine.Input.GetAxis("HorizontalKeyboard") : controller == JOY1 ? UnityEngine.Input.GetAxis("HorizontalJoy1") : controller == JOY2 ? UnityEngine.Input.GetAxis("HorizontalJoy2") : controller == JOY3 ? UnityEngine.Input.GetAxis("HorizontalJoy3") : controller == JOY4 ? UnityEngine.Input.GetAxis("HorizontalJoy4") : 0f;
         }
-        return num;
+        return axis;
     }
 
     public virtual System.Single GetAxisVertical(System.Int32 player)
     {
-        System.Single num;
+        System.Single axis;
         if (player == -1)
-            num = UnityEngine.Input.GetAxis("Vertical");
+            axis = UnityEngine.Input.GetAxis("Vertical");
         else
         {
-            int num2 = GetPlayerController(player);
-            if (num2 <= UnityEngine.Input.GetJoystickNames().Length && num2 > 0 && (UnityEngine.Input.GetJoystickNames()[num2 - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[num2 - 1] == System.String.Empty))
+            int controller = GetPlayerController(player);
+            if (controller <= UnityEngine.Input.GetJoystickNames().Length && controller > 0 && (UnityEngine.Input.GetJoystickNames()[controller - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[controller - 1] == System.String.Empty))
                 return UnityEngine.Input.GetAxis("VerticalKeyboard");
-            int num3 = num2;
-            num = num3 == KEYBOARD ? UnityEngine.Input.GetAxis("VerticalKeyboard") : num3 == JOY1 ? UnityEngine.Input.GetAxis("VerticalJoy1") : num3 == JOY2 ? UnityEngine.Input.GetAxis("VerticalJoy2") : num3 == JOY3 ? UnityEngine.Input.GetAxis("VerticalJoy3") : num3 == JOY4 ? UnityEngine.Input.GetAxis("VerticalJoy4") : 0f;
+            axis = controller == KEYBOARD ? UnityEngine.Input.GetAxis("VerticalKeyboard") : controller == JOY1 ? UnityEngine.Input.GetAxis("VerticalJoy1") : controller == JOY2 ? UnityEngine.Input.GetAxis("VerticalJoy2") : controller == JOY3 ? UnityEngine.Input.GetAxis("VerticalJoy3") : controller == JOY4 ? UnityEngine.Input.GetAxis("VerticalJoy4") : 0f;
         }
-        return num;
+        return axis;
     }
 
     static InputManagerCustom()
@@ -109,6 +103,5 @@ public class InputManagerCustom
         JOY2 = 2;
         JOY3 = 3;
         JOY4 = 4;
-        return;
     }
 }

@@ -35,10 +35,9 @@ public class InputSelection : UnityEngine.MonoBehaviour
     public InputSelection()
     {
         playerControllers = new UnityScript.Lang.Array(new System.Object[]{-1, -1});
-        return;
     }
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         UpdateGUI();
         // Clears controller choices left over from an earlier session.
@@ -51,32 +50,32 @@ public class InputSelection : UnityEngine.MonoBehaviour
         guiLoadingBg.color = color2;
     }
 
-    public new virtual void Update()
+    public virtual void Update()
     {
         // -1 means no device pressed this frame. Only the first matching device is handled per
         // frame.
-        var num = -1;
+        var controller = -1;
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space))
-            num = InputManagerCustom.KEYBOARD;
+            controller = InputManagerCustom.KEYBOARD;
         else if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick1Button0))
-            num = InputManagerCustom.JOY1;
+            controller = InputManagerCustom.JOY1;
         else if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick2Button0))
-            num = InputManagerCustom.JOY2;
+            controller = InputManagerCustom.JOY2;
         else if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick3Button0))
-            num = InputManagerCustom.JOY3;
+            controller = InputManagerCustom.JOY3;
         else if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Joystick4Button0))
-            num = InputManagerCustom.JOY4;
-        if (!(num == -1))
+            controller = InputManagerCustom.JOY4;
+        if (!(controller == -1))
         {
             // Returns the 1-based player that already owns this device, or -1.
-            var assignedPlayer = IsControllerAssigned(num);
+            var assignedPlayer = IsControllerAssigned(controller);
             if (assignedPlayer == -1)
             {
                 var player = GetFirstUnassignedPlayer();
                 // Presses after both slots are taken are ignored.
                 if (!(player == -1))
                 {
-                    AssignControllerToPlayer(player, num);
+                    AssignControllerToPlayer(player, controller);
                     UpdateGUI();
                     UnityEngine.Debug.Log(playerControllers);
                 }
@@ -108,12 +107,11 @@ public class InputSelection : UnityEngine.MonoBehaviour
         // pending.
         if (isLoading && !(guiLoadingBg.color.a >= 0.7f))
         {
-            var num7 = guiLoadingBg.color.a + UnityEngine.Time.deltaTime * 0.8f;
+            var alpha = guiLoadingBg.color.a + UnityEngine.Time.deltaTime * 0.8f;
             var color = guiLoadingBg.color;
-            color.a = num7;
+            color.a = alpha;
             guiLoadingBg.color = color;
         }
-        return;
     }
 
     /// <summary>
@@ -121,7 +119,7 @@ public class InputSelection : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Int32 IsControllerAssigned(System.Int32 controllerToTest)
     {
-        var num = 1;
+        var player = 1;
         var obj = playerControllers as System.Collections.IEnumerable;
         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, null))
             return -1;
@@ -129,8 +127,8 @@ public class InputSelection : UnityEngine.MonoBehaviour
         while (enumerator.MoveNext())
         {
             if (Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current) == controllerToTest)
-                return num;
-            num++;
+                return player;
+            player++;
         }
         return -1;
     }
@@ -140,7 +138,7 @@ public class InputSelection : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Int32 GetFirstUnassignedPlayer()
     {
-        var num = 1;
+        var player = 1;
         var obj = playerControllers as System.Collections.IEnumerable;
         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, null))
             return -1;
@@ -148,8 +146,8 @@ public class InputSelection : UnityEngine.MonoBehaviour
         while (enumerator.MoveNext())
         {
             if (Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current) == -1)
-                return num;
-            num++;
+                return player;
+            player++;
         }
         return -1;
     }
@@ -162,75 +160,74 @@ public class InputSelection : UnityEngine.MonoBehaviour
     public virtual void AssignControllerToPlayer(System.Int32 player, System.Int32 controller)
     {
         playerControllers[player - 1] = controller;
-        return;
     }
 
     public virtual void UpdateGUI()
     {
-        for (var num = 0; num < UnityEngine.Input.GetJoystickNames().Length; num++)
-            UnityEngine.Debug.Log("ASD" + num + UnityEngine.Input.GetJoystickNames()[num]);
-        var num1 = 1;
+        for (var i = 0; i < UnityEngine.Input.GetJoystickNames().Length; i++)
+            UnityEngine.Debug.Log("ASD" + i + UnityEngine.Input.GetJoystickNames()[i]);
+        var player = 1;
         var enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(playerControllers);
         while (enumerator.MoveNext())
         {
-            int num2 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current);
-            UnityEngine.GUITexture guiTexture1 = null;
-            UnityEngine.GUITexture guiTexture2 = null;
-            UnityEngine.GUIText guiText1 = null;
-            UnityEngine.GUIText guiText2 = null;
-            UnityEngine.GUITexture guiTexture3 = null;
+            int controller = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current);
+            UnityEngine.GUITexture imgPlayer = null;
+            UnityEngine.GUITexture imgPlayerController = null;
+            UnityEngine.GUIText txtControllerDesc = null;
+            UnityEngine.GUIText txtPress = null;
+            UnityEngine.GUITexture imgPress = null;
             // Only two players have widgets; a third slot would leave these null.
-            if (num1 == 1)
+            if (player == 1)
             {
-                guiTexture1 = _imgPlayer1;
-                guiTexture2 = _imgPlayerController1;
-                guiText1 = _txtPlayer1ControllerDesc;
-                guiText2 = _txtPress1;
-                guiTexture3 = _imgPress1;
+                imgPlayer = _imgPlayer1;
+                imgPlayerController = _imgPlayerController1;
+                txtControllerDesc = _txtPlayer1ControllerDesc;
+                txtPress = _txtPress1;
+                imgPress = _imgPress1;
             }
-            else if (num1 == 2)
+            else if (player == 2)
             {
-                guiTexture1 = _imgPlayer2;
-                guiTexture2 = _imgPlayerController2;
-                guiText1 = _txtPlayer2ControllerDesc;
-                guiText2 = _txtPress2;
-                guiTexture3 = _imgPress2;
+                imgPlayer = _imgPlayer2;
+                imgPlayerController = _imgPlayerController2;
+                txtControllerDesc = _txtPlayer2ControllerDesc;
+                txtPress = _txtPress2;
+                imgPress = _imgPress2;
             }
-            if (num2 != -1)
+            if (controller != -1)
             {
-                guiTexture1.texture = imgPlayerOn;
-                if (num2 == InputManagerCustom.KEYBOARD)
+                imgPlayer.texture = imgPlayerOn;
+                if (controller == InputManagerCustom.KEYBOARD)
                 {
-                    guiTexture2.texture = imgKeyboard;
-                    guiText1.text = "Keyboard";
+                    imgPlayerController.texture = imgKeyboard;
+                    txtControllerDesc.text = "Keyboard";
                 }
-                else if (num2 <= UnityEngine.Input.GetJoystickNames().Length && (UnityEngine.Input.GetJoystickNames()[num2 - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[num2 - 1] == System.String.Empty))
+                else if (controller <= UnityEngine.Input.GetJoystickNames().Length && (UnityEngine.Input.GetJoystickNames()[controller - 1] == "Nexus Remote" || UnityEngine.Input.GetJoystickNames()[controller - 1] == System.String.Empty))
                 {
-                    guiTexture2.texture = imgNexusRemote;
-                    guiText1.text = "Nexus Remote";
+                    imgPlayerController.texture = imgNexusRemote;
+                    txtControllerDesc.text = "Nexus Remote";
                 }
                 else
                 {
-                    guiTexture2.texture = imgGamepad;
-                    guiText1.text = num2 <= UnityEngine.Input.GetJoystickNames().Length ? UnityEngine.Input.GetJoystickNames()[num2 - 1] : System.String.Empty;
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, num2);
+                    imgPlayerController.texture = imgGamepad;
+                    txtControllerDesc.text = controller <= UnityEngine.Input.GetJoystickNames().Length ? UnityEngine.Input.GetJoystickNames()[controller - 1] : System.String.Empty;
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, controller);
                 }
-                guiText2.text = System.String.Empty;
-                var color = guiTexture3.guiTexture.color;
+                txtPress.text = System.String.Empty;
+                var color = imgPress.guiTexture.color;
                 color.a = 0f;
-                guiTexture3.guiTexture.color = color;
+                imgPress.guiTexture.color = color;
             }
             else
             {
-                guiTexture1.texture = imgPlayerOff;
-                guiTexture2.texture = null;
-                guiText1.text = System.String.Empty;
-                guiText2.text = "Press";
-                var color1 = guiTexture3.guiTexture.color;
+                imgPlayer.texture = imgPlayerOff;
+                imgPlayerController.texture = null;
+                txtControllerDesc.text = System.String.Empty;
+                txtPress.text = "Press";
+                var color1 = imgPress.guiTexture.color;
                 color1.a = 1f;
-                guiTexture3.guiTexture.color = color1;
+                imgPress.guiTexture.color = color1;
             }
-            num1++;
+            player++;
         }
         // Brightens and enables the play button only when both players have controllers; otherwise
         // it is dimmed and disabled.
@@ -260,18 +257,15 @@ public class InputSelection : UnityEngine.MonoBehaviour
             _imgPlayButton.guiTexture.color = color2;
             _imgPlayButtonScript.enabled = false;
         }
-        return;
     }
 
     public virtual void SubmitChangesToManager()
     {
         InputManagerCustom.GetInstance().AssignControllerToPlayer(1, GetPlayerController(1));
         InputManagerCustom.GetInstance().AssignControllerToPlayer(2, GetPlayerController(2));
-        return;
     }
 
-    public new virtual void Main()
+    public virtual void Main()
     {
-        return;
     }
 }
