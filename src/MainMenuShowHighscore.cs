@@ -36,13 +36,13 @@ public class MainMenuShowHighscore : MonoBehaviour
     public static string FormatSeconds(float elapsed)
     {
         int hundredths;
-        hundredths = (int)(((float)elapsed) * 100);
+        hundredths = (int)(elapsed * 100);
         int minutes;
-        minutes = (int)(hundredths / 6000);
+        minutes = hundredths / 6000;
         int secs;
-        secs = (int)((hundredths % 6000) / 100);
+        secs = hundredths % 6000 / 100;
         int hunds;
-        hunds = (int)(hundredths % 100);
+        hunds = hundredths % 100;
         return string.Format("{0:00}:{1:00}.{2:00}", minutes, secs, hunds);
     }
 }

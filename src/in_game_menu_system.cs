@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
-using Array = System.Array;
 
 /// <summary>
 /// Pause and end-game menu for the gameplay scene. Menus are groups of buttons switched by id, and
@@ -54,7 +53,7 @@ public class in_game_menu_system : MonoBehaviour
         BuildMenuGroups();
         CustomMenuItem[] menuItems;
         menuItems = GetMenuItems();
-        ActiveButton = new bool[((Array)menuItems).Length];
+        ActiveButton = new bool[menuItems.Length];
         // Overrides the constructor defaults. With a 720 pixel screen, vertical_offset = 360 - 160
         // + 20 = 220.
         vertical_spacing = 160;
@@ -66,20 +65,16 @@ public class in_game_menu_system : MonoBehaviour
         int alpha;
         alpha = 0;
         color = guiLoadingText.color;
-        float newAlpha;
-        color.a = newAlpha = alpha;
-        Color newColor;
-        guiLoadingText.color = newColor = color;
+        color.a = alpha;
+        guiLoadingText.color = color;
         
         // Fading bg
         Color color2;
         int alpha2;
         alpha2 = 0;
         color2 = guiLoadingBg.color;
-        float newAlpha2;
-        color2.a = newAlpha2 = alpha2;
-        Color newColor2;
-        guiLoadingBg.color = newColor2 = color2;
+        color2.a = alpha2;
+        guiLoadingBg.color = color2;
     }
     
     /// <summary>
@@ -101,7 +96,7 @@ public class in_game_menu_system : MonoBehaviour
         
         int i;
         i = 0;
-        while (i < ((Array)buttonNames).Length)
+        while (i < buttonNames.Length)
         {
           GUI.SetNextControlName(buttonNames[i]);
           if (ActiveButton[i])
@@ -114,7 +109,7 @@ public class in_game_menu_system : MonoBehaviour
           }
           // Button i is drawn at vertical_offset + i * vertical_spacing, shifted by pos, left edge
           // at screen centre. With offset 220 and spacing 160, buttons sit at 220, 380 and 540.
-          GUI.Button(new Rect(((float)(Screen.width / 2) + pos.x), ((float)vertical_offset + (float)i * vertical_spacing + pos.y), 100, 20), buttonNames[i]);
+          GUI.Button(new Rect(Screen.width / 2 + pos.x, vertical_offset + i * vertical_spacing + pos.y, 100, 20), buttonNames[i]);
           i++;
         }
     }
@@ -163,7 +158,7 @@ public class in_game_menu_system : MonoBehaviour
                     menuGroups[menuGroupIndex].selectedIndex = menuGroups[menuGroupIndex].selectedIndex - 1;
                     if (menuGroups[menuGroupIndex].selectedIndex < 0)
                     {
-                        menuGroups[menuGroupIndex].selectedIndex = ((Array)menuItems).Length - 1;
+                        menuGroups[menuGroupIndex].selectedIndex = menuItems.Length - 1;
                     }
                 }
             }
@@ -173,7 +168,7 @@ public class in_game_menu_system : MonoBehaviour
                 {
                     JoystickMoveLock = true;
                     menuGroups[menuGroupIndex].selectedIndex = menuGroups[menuGroupIndex].selectedIndex + 1;
-                    if (menuGroups[menuGroupIndex].selectedIndex > ((Array)menuItems).Length - 1)
+                    if (menuGroups[menuGroupIndex].selectedIndex > menuItems.Length - 1)
                     {
                             menuGroups[menuGroupIndex].selectedIndex = 0;
                     }
@@ -196,12 +191,10 @@ public class in_game_menu_system : MonoBehaviour
         {
             float alpha;
             Color color;
-            alpha = (guiLoadingBg.color.a + (((float)Time.deltaTime) * 0.8f));
+            alpha = (guiLoadingBg.color.a + (Time.deltaTime * 0.8f));
             color = guiLoadingBg.color;
-            float newAlpha;
-            color.a = newAlpha = alpha;
-            Color newColor;
-            guiLoadingBg.color = newColor = color;
+            color.a = alpha;
+            guiLoadingBg.color = color;
         }
     }
     
@@ -221,20 +214,16 @@ public class in_game_menu_system : MonoBehaviour
         int alpha;
         alpha = 0;
         color = guiLoadingText.color;
-        float newAlpha;
-        color.a = newAlpha = alpha;
-        Color newColor;
-        guiLoadingText.color = newColor = color;
+        color.a = alpha;
+        guiLoadingText.color = color;
         
         // Fading bg
         Color color2;
         int alpha2;
         alpha2 = 0;
         color2 = guiLoadingBg.color;
-        float newAlpha2;
-        color2.a = newAlpha2 = alpha2;
-        Color newColor2;
-        guiLoadingBg.color = newColor2 = color2;
+        color2.a = alpha2;
+        guiLoadingBg.color = color2;
     }
     
     /// <summary>
@@ -285,7 +274,7 @@ public class in_game_menu_system : MonoBehaviour
     /// </summary>
     public virtual void ChangeMenuGroup(int index)
     {
-        ActiveButton = new bool[((Array)menuGroups[index].menuItems).Length];
+        ActiveButton = new bool[menuGroups[index].menuItems.Length];
         Submited = false;
         txtPaused.enabled = true;
         txtPaused.text = menuGroups[index].caption;
@@ -312,12 +301,10 @@ public class in_game_menu_system : MonoBehaviour
         Color color;
         alpha = 0.55f;
         color = guiLoadingBg.color;
-        float newAlpha;
-        color.a = newAlpha = alpha;
-        Color newColor;
-        guiLoadingBg.color = newColor = color;
+        color.a = alpha;
+        guiLoadingBg.color = color;
 
-        Time.timeScale = (((float)0));
+        Time.timeScale = 0f;
         gameManagementInst.isGameRunning = false;
         isMenuVisible = true;
         ChangeMenuGroup("paused");
@@ -334,10 +321,8 @@ public class in_game_menu_system : MonoBehaviour
         Color color;
         alpha = 0.55f;
         color = guiLoadingBg.color;
-        float newAlpha;
-        color.a = newAlpha = alpha;
-        Color newColor;
-        guiLoadingBg.color = newColor = color;
+        color.a = alpha;
+        guiLoadingBg.color = color;
         
         gameManagementInst.isGameRunning = false;
         isMenuVisible = true;
@@ -477,13 +462,13 @@ public class in_game_menu_system : MonoBehaviour
     public static string FormatSeconds(float elapsed)
     {
         int hundredths;
-        hundredths = (int)(((float)elapsed) * 100);
+        hundredths = (int)(elapsed * 100);
         int minutes;
-        minutes = (int)(hundredths / 6000);
+        minutes = hundredths / 6000;
         int secs;
-        secs = (int)((hundredths % 6000) / 100);
+        secs = hundredths % 6000 / 100;
         int hunds;
-        hunds = (int)(hundredths % 100);
+        hunds = hundredths % 100;
         return string.Format("{0:00}:{1:00}.{2:00}", minutes, secs, hunds);
     }
     
@@ -553,14 +538,10 @@ public class in_game_menu_system : MonoBehaviour
         {
             Debug.Log("Restart - YES");
             owner.isLoading = true;
-            float alpha;
-            textAlpha = alpha = 1f;
-            Color color;
-            textColor = color = owner.guiLoadingText.color;
-            float newAlpha;
-            textColor.a = newAlpha = textAlpha;
-            Color newColor;
-            owner.guiLoadingText.color = newColor = textColor;
+            textAlpha = 1f;
+            textColor = owner.guiLoadingText.color;
+            textColor.a = textAlpha;
+            owner.guiLoadingText.color = textColor;
             
             Time.timeScale = 1f;
             owner.gameManagementInst.isGameRunning = true;
@@ -593,22 +574,14 @@ public class in_game_menu_system : MonoBehaviour
         {
             Debug.Log("Exit - YES");
             owner.isLoading = true;
-            float alpha;
-            textAlpha = alpha = 1f;
-            Color color;
-            textColor = color = owner.guiLoadingText.color;
-            float newAlpha;
-            textColor.a = newAlpha = textAlpha;
-            Color newColor;
-            owner.guiLoadingText.color = newColor = textColor;
-            float alpha1;
-            bgAlpha = alpha1 = 0.3f;
-            Color color1;
-            bgColor = color1 = owner.guiLoadingBg.color;
-            float newAlpha1;
-            bgColor.a = newAlpha1 = bgAlpha;
-            Color newColor1;
-            owner.guiLoadingBg.color = newColor1 = bgColor;
+            textAlpha = 1f;
+            textColor = owner.guiLoadingText.color;
+            textColor.a = textAlpha;
+            owner.guiLoadingText.color = textColor;
+            bgAlpha = 0.3f;
+            bgColor = owner.guiLoadingBg.color;
+            bgColor.a = bgAlpha;
+            owner.guiLoadingBg.color = bgColor;
             
             Time.timeScale = 1f;
             Application.LoadLevel("main_menu_desk");
@@ -633,14 +606,10 @@ public class in_game_menu_system : MonoBehaviour
         {
             Debug.Log("End Game - Restart");
             owner.isLoading = true;
-            float alpha;
-            textAlpha = alpha = 1f;
-            Color color;
-            textColor = color = owner.guiLoadingText.color;
-            float newAlpha;
-            textColor.a = newAlpha = textAlpha;
-            Color newColor;
-            owner.guiLoadingText.color = newColor = textColor;
+            textAlpha = 1f;
+            textColor = owner.guiLoadingText.color;
+            textColor.a = textAlpha;
+            owner.guiLoadingText.color = textColor;
             
             Time.timeScale = 1f;
             owner.gameManagementInst.isGameRunning = true;
@@ -669,14 +638,10 @@ public class in_game_menu_system : MonoBehaviour
         {
             Debug.Log("End Game - Exit");
             owner.isLoading = true;
-            float alpha;
-            textAlpha = alpha = 1f;
-            Color color;
-            textColor = color = owner.guiLoadingText.color;
-            float newAlpha;
-            textColor.a = newAlpha = textAlpha;
-            Color newColor;
-            owner.guiLoadingText.color = newColor = textColor;
+            textAlpha = 1f;
+            textColor = owner.guiLoadingText.color;
+            textColor.a = textAlpha;
+            owner.guiLoadingText.color = textColor;
             
             Application.LoadLevel("main_menu_desk");
             return null;

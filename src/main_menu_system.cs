@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
-using Array = System.Array;
 
 /// <summary>
 /// Main menu. The button index selects the action: 0 loads main_gameplay, 1 loads input_selection,
@@ -35,7 +34,7 @@ public class main_menu_system : MonoBehaviour
     {
         // ButtonNames must be set before Start and must not be empty, because OnGUI indexes it
         // with MyCount.
-        ActiveButton = new bool[((Array)ButtonNames).Length];
+        ActiveButton = new bool[ButtonNames.Length];
         vertical_spacing = 160;
         vertical_offset = Screen.height / 2 - vertical_spacing + 20;
         isLoading = false;
@@ -45,20 +44,16 @@ public class main_menu_system : MonoBehaviour
         int alpha;
         alpha = 0;
         color = guiLoadingText.color;
-        float newAlpha;
-        color.a = newAlpha = alpha;
-        Color newColor;
-        guiLoadingText.color = newColor = color;
+        color.a = alpha;
+        guiLoadingText.color = color;
         
         // Fading bg
         Color color2;
         int alpha2;
         alpha2 = 0;
         color2 = guiLoadingBg.color;
-        float newAlpha2;
-        color2.a = newAlpha2 = alpha2;
-        Color newColor2;
-        guiLoadingBg.color = newColor2 = color2;
+        color2.a = alpha2;
+        guiLoadingBg.color = color2;
     }
     
     public virtual void OnGUI()
@@ -66,7 +61,7 @@ public class main_menu_system : MonoBehaviour
         GUI.FocusControl(ButtonNames[MyCount]);
         int i;
         i = 0;
-        while (i < ((Array)ButtonNames).Length)
+        while (i < ButtonNames.Length)
         {
           GUI.SetNextControlName(ButtonNames[i]);
           if (ActiveButton[i])
@@ -77,7 +72,7 @@ public class main_menu_system : MonoBehaviour
           {
               GUI.skin = NormalSkin;
           }
-          GUI.Button(new Rect(((float)(Screen.width / 2) + pos.x), ((float)vertical_offset + (float)i * vertical_spacing + pos.y), 100, (float)20), ButtonNames[i]);
+          GUI.Button(new Rect(Screen.width / 2 + pos.x, vertical_offset + i * vertical_spacing + pos.y, 100, 20), ButtonNames[i]);
           i++;
         }
     }
@@ -103,7 +98,7 @@ public class main_menu_system : MonoBehaviour
                     MyCount--;
                     if (MyCount < 0)
                     {
-                        MyCount = ((Array)ButtonNames).Length - 1;
+                        MyCount = ButtonNames.Length - 1;
                     }
                 }
             }
@@ -113,7 +108,7 @@ public class main_menu_system : MonoBehaviour
                 {
                     JoystickMoveLock = true;
                     MyCount++;
-                    if (MyCount > ((Array)ButtonNames).Length - 1)
+                    if (MyCount > ButtonNames.Length - 1)
                     {
                         MyCount = 0;
                     }
@@ -134,12 +129,10 @@ public class main_menu_system : MonoBehaviour
         {
             float alpha;
             Color color;
-            alpha = (guiLoadingBg.color.a + (((float)Time.deltaTime) * 0.8f));
+            alpha = (guiLoadingBg.color.a + (Time.deltaTime * 0.8f));
             color = guiLoadingBg.color;
-            float newAlpha;
-            color.a = newAlpha = alpha;
-            Color newColor;
-            guiLoadingBg.color = newColor = color;
+            color.a = alpha;
+            guiLoadingBg.color = color;
         }
     }
     
@@ -159,20 +152,16 @@ public class main_menu_system : MonoBehaviour
             Color textColor;
             textAlpha = 1f;
             textColor = guiLoadingText.color;
-            float newTextAlpha;
-            textColor.a = newTextAlpha = textAlpha;
-            Color newTextColor;
-            guiLoadingText.color = newTextColor = textColor;
+            textColor.a = textAlpha;
+            guiLoadingText.color = textColor;
             
             // Loading BG
             float bgAlpha;
             Color bgColor;
             bgAlpha = 0.3f;
             bgColor = guiLoadingBg.color;
-            float newBgAlpha;
-            bgColor.a = newBgAlpha = bgAlpha;
-            Color newBgColor;
-            guiLoadingBg.color = newBgColor = bgColor;
+            bgColor.a = bgAlpha;
+            guiLoadingBg.color = bgColor;
             
             Application.LoadLevel("main_gameplay");
         }
@@ -185,20 +174,16 @@ public class main_menu_system : MonoBehaviour
             Color textColor;
             textAlpha = 1f;
             textColor = guiLoadingText.color;
-            float newTextAlpha;
-            textColor.a = newTextAlpha = textAlpha;
-            Color newTextColor;
-            guiLoadingText.color = newTextColor = textColor;
+            textColor.a = textAlpha;
+            guiLoadingText.color = textColor;
 
             // Loading BG
             float bgAlpha;
             Color bgColor;
             bgAlpha = 0.3f;
             bgColor = guiLoadingBg.color;
-            float newBgAlpha;
-            bgColor.a = newBgAlpha = bgAlpha;
-            Color newBgColor;
-            guiLoadingBg.color = newBgColor = bgColor;
+            bgColor.a = bgAlpha;
+            guiLoadingBg.color = bgColor;
             
             Application.LoadLevel("input_selection");
         }

@@ -13,7 +13,7 @@ public class move_lights : MonoBehaviour
     
     public move_lights()
     {
-        power = ((float)5000);
+        power = 5000f;
     }
     
     public virtual void Start()
@@ -26,6 +26,6 @@ public class move_lights : MonoBehaviour
     public virtual void FixedUpdate()
     {
         if (Input.GetButton("Jump"))
-            gameObject.rigidbody.AddForce(new Vector3(((float)0), ((float)0), power));
+            gameObject.rigidbody.AddForce(new Vector3(0f, 0f, power));
     }
 }

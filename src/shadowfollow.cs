@@ -14,7 +14,7 @@ public class shadowfollow : MonoBehaviour
     
     public shadowfollow()
     {
-        heightProjector = ((float)2);
+        heightProjector = 2f;
     }
     
     public virtual void Start()
@@ -33,26 +33,20 @@ public class shadowfollow : MonoBehaviour
             Vector3 positionX;
             targetX = gameObjectToFollow.transform.position.x;
             positionX = gameObject.transform.position;
-            float newX;
-            positionX.x = newX = targetX;
-            Vector3 newPositionX;
-            gameObject.transform.position = newPositionX = positionX;
+            positionX.x = targetX;
+            gameObject.transform.position = positionX;
             float targetY;
             Vector3 positionY;
             targetY = (gameObjectToFollow.transform.position.y + heightProjector);
             positionY = gameObject.transform.position;
-            float newY;
-            positionY.y = newY = targetY;
-            Vector3 newPositionY;
-            gameObject.transform.position = newPositionY = positionY;
+            positionY.y = targetY;
+            gameObject.transform.position = positionY;
             float targetZ;
             Vector3 positionZ;
             targetZ = gameObjectToFollow.transform.position.z;
             positionZ = gameObject.transform.position;
-            float newZ;
-            positionZ.z = newZ = targetZ;
-            Vector3 newPositionZ;
-            gameObject.transform.position = newPositionZ = positionZ;
+            positionZ.z = targetZ;
+            gameObject.transform.position = positionZ;
         }
         else
         {
