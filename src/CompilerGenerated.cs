@@ -3,5 +3,5 @@ namespace CompilerGenerated
     /// <summary>
     /// A menu item's action: a method that gives the coroutine to run, or null for none.
     /// </summary>
-    public delegate System.Collections.IEnumerator l();
+    public delegate System.Collections.IEnumerator MenuAction();
 }

@@ -9,29 +9,27 @@ public class CustomMenuItem
 {
     public string caption;
 
-    public CompilerGenerated.l action;
+    public CompilerGenerated.MenuAction action;
 
     public CustomMenuItem(object captionArg, object actionArg)
     {
 		// This placeholder is always replaced at the end of the constructor.
-		action = new CompilerGenerated.l(() => null);
-        CustomMenuItem customMenuItem = this;
-        object obj = captionArg;
+		action = new CompilerGenerated.MenuAction(() => null);
+        object captionValue = captionArg;
         if (!(captionArg is string))
         {
             // Captions arrive untyped and are converted at runtime when they are not already
             // strings.
-            obj = RuntimeServices.Coerce(obj, typeof(string));
+            captionValue = RuntimeServices.Coerce(captionValue, typeof(string));
         }
-        customMenuItem.caption = (string)obj;
-        CustomMenuItem customMenuItem2 = this;
-        object obj2 = actionArg;
-        if (!(actionArg is CompilerGenerated.l))
+        caption = (string)captionValue;
+        object actionValue = actionArg;
+        if (!(actionArg is CompilerGenerated.MenuAction))
         {
-            // The action must be, or be convertible to, the l delegate type; otherwise conversion
-            // fails.
-            obj2 = RuntimeServices.Coerce(obj2, typeof(CompilerGenerated.l));
+            // The action must be, or be convertible to, the MenuAction delegate type; otherwise
+            // conversion fails.
+            actionValue = RuntimeServices.Coerce(actionValue, typeof(CompilerGenerated.MenuAction));
         }
-        customMenuItem2.action = (CompilerGenerated.l)obj2;
+        action = (CompilerGenerated.MenuAction)actionValue;
     }
 }
