@@ -61,8 +61,7 @@ public class InGameMenuManager : MonoBehaviour
         yesNoMode = MODE_YESNO_NONE;
         // Everything is hidden first, so each branch below only has to switch on what it needs.
         ResetElements();
-        int isFirstTime = default(int);
-        isFirstTime = 1;
+        int isFirstTime = 1;
         if (isFirstTime == 0)
         {
             // A time scale of 0 stops time-based movement, but Update still runs, so a tap can
@@ -204,10 +203,10 @@ public class InGameMenuManager : MonoBehaviour
         {
             imgBgFinalScoreValue.enabled = false;
             txtHighscoreCaption.material.color = Color.white;
-            float num = (float)Preferences.getCurrentHighscore();
+            float highscore = Preferences.getCurrentHighscore();
             // The test is strictly greater, so a tie keeps the old best. The stored best line is
             // shown only when it was not beaten. A rebuild after a cancel keeps the new-best message.
-            if (_isNewHighscore || gameManagementInst.survivalTime > num)
+            if (_isNewHighscore || gameManagementInst.survivalTime > highscore)
             {
                 _isNewHighscore = true;
                 txtHighscoreCaption.text = GetWinningMessage(winningPlayer, true);
@@ -217,11 +216,7 @@ public class InGameMenuManager : MonoBehaviour
             {
                 txtHighscoreCaption.text = GetWinningMessage(winningPlayer, false);
                 txtHighscoreCaptionValue.enabled = true;
-                txtHighscoreCaptionValue.text = string.Concat(new object[]
-				{
-					"Highscore:             ",
-					FormatSeconds(num)
-				});
+                txtHighscoreCaptionValue.text = "Highscore:             " + FormatSeconds(highscore);
             }
 
             txtFinalScoreValue.text = FormatSeconds(gameManagementInst.survivalTime);
@@ -356,11 +351,11 @@ public class InGameMenuManager : MonoBehaviour
     /// </summary>
     public static string FormatSeconds(float elapsed)
     {
-        int num = (int)(elapsed * 100f);
-        int num2 = num / 6000;
-        int num3 = num % 6000 / 100;
-        int num4 = num % 100;
-        return string.Format("{0:00}:{1:00}.{2:00}", num2, num3, num4);
+        int hundredths = (int)(elapsed * 100f);
+        int minutes = hundredths / 6000;
+        int secs = hundredths % 6000 / 100;
+        int hunds = hundredths % 100;
+        return string.Format("{0:00}:{1:00}.{2:00}", minutes, secs, hunds);
     }
 
     public virtual void Main()

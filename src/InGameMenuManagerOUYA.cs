@@ -105,8 +105,8 @@ public class InGameMenuManagerOUYA : MonoBehaviour
         {
             imgBgFinalScoreValue.enabled = false;
             txtHighscoreCaption.material.color = Color.white;
-            float num = (float)Preferences.getCurrentHighscore();
-            if (gameManagementInst.survivalTime > num)
+            float highscore = Preferences.getCurrentHighscore();
+            if (gameManagementInst.survivalTime > highscore)
             {
                 txtHighscoreCaption.text = GetWinningMessage(winningPlayer, true);
                 Preferences.setCurrentHighscore(gameManagementInst.survivalTime);
@@ -115,11 +115,7 @@ public class InGameMenuManagerOUYA : MonoBehaviour
             {
                 txtHighscoreCaption.text = GetWinningMessage(winningPlayer, false);
                 txtHighscoreCaptionValue.enabled = true;
-                txtHighscoreCaptionValue.text = string.Concat(new object[]
-				{
-					"Highscore:             ",
-					FormatSeconds(num)
-				});
+                txtHighscoreCaptionValue.text = "Highscore:             " + FormatSeconds(highscore);
             }
 
             txtFinalScoreValue.text = FormatSeconds(gameManagementInst.survivalTime);
@@ -167,11 +163,11 @@ public class InGameMenuManagerOUYA : MonoBehaviour
     /// </summary>
     public static string FormatSeconds(float elapsed)
     {
-        int num = (int)(elapsed * 100f);
-        int num2 = num / 6000;
-        int num3 = num % 6000 / 100;
-        int num4 = num % 100;
-        return string.Format("{0:00}:{1:00}.{2:00}", num2, num3, num4);
+        int hundredths = (int)(elapsed * 100f);
+        int minutes = hundredths / 6000;
+        int secs = hundredths % 6000 / 100;
+        int hunds = hundredths % 100;
+        return string.Format("{0:00}:{1:00}.{2:00}", minutes, secs, hunds);
     }
 
     public virtual void Main()
