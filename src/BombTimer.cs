@@ -39,8 +39,7 @@ public class BombTimer : MonoBehaviour {
 			return;
 		}
 		
-		var v = timerProgression;
-        gameObject.renderer.material.color = Color.Lerp(colorStart, colorEnd, v);
+        gameObject.renderer.material.color = Color.Lerp(colorStart, colorEnd, timerProgression);
 	}
 	
 	public virtual void BlowUp () {
@@ -49,15 +48,15 @@ public class BombTimer : MonoBehaviour {
 		
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere(explosionPos, explosionRadius);
-		foreach (Collider ua in colliders)
+		foreach (Collider hit in colliders)
 		{
 			// Skips colliders that have already been destroyed in this frame.
-			if (!ua)
+			if (!hit)
 				continue;
 			
 			// add explosion force if it has a rigidbody
-			if (ua.rigidbody)
-				ua.rigidbody.AddExplosionForce(explosionPower, explosionPos, explosionRadius, 3.0f);
+			if (hit.rigidbody)
+				hit.rigidbody.AddExplosionForce(explosionPower, explosionPos, explosionRadius, 3.0f);
 		}
 	}
 	

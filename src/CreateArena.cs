@@ -27,7 +27,7 @@ public class CreateArena : MonoBehaviour {
 				// Centres the grid on floorCenterPosition. Index 0 is at the +x/+z edge and the
 				// last index at the -x/-z edge, offset by half a tile.
 				var arenaBoxPosition = floorCenterPosition + new Vector3(((floorWidth*floorBoxSize/2) - (floorBoxSize/2) - i*floorBoxSize), 2, ((floorHeight*floorBoxSize/2) - (floorBoxSize/2) - j*floorBoxSize));
-				var tempFloorClone = (GameObject) Instantiate(floorBoxPrefab, arenaBoxPosition, rotator);
+				Instantiate(floorBoxPrefab, arenaBoxPosition, rotator);
 			}	
 		}
 	}
@@ -45,7 +45,7 @@ public class CreateArena : MonoBehaviour {
 					continue;
 				}
 				var arenaBoxPosition = floorCenterPosition + new Vector3(((floorWidth*wallBoxSize/2) - (wallBoxSize/2) - i*wallBoxSize), 5, ((floorHeight*wallBoxSize/2) - (wallBoxSize/2) - j*wallBoxSize));
-				var tempWallClone = (GameObject) Instantiate(wallBoxPrefab, arenaBoxPosition, rotator);
+				Instantiate(wallBoxPrefab, arenaBoxPosition, rotator);
 			}	
 		}
 	}

@@ -27,8 +27,7 @@ public class DecayReceive : MonoBehaviour {
 			return;
 		}
 		
-		var v = decayProgression;
-        gameObject.renderer.material.color = Color.Lerp(colorStart, colorEnd, v);
+        gameObject.renderer.material.color = Color.Lerp(colorStart, colorEnd, decayProgression);
 	}
 	
 	public virtual void Update () {

@@ -75,7 +75,7 @@ public class DecaySpawn : MonoBehaviour {
 			}
 			
 			if( decaySpawnPositionFound ){
-				var foodClone = (GameObject) Instantiate(decayPrefab, pointToV, spawnRotator);
+				Instantiate(decayPrefab, pointToV, spawnRotator);
 			}
 			
 		}
