@@ -65,11 +65,11 @@ public class AngryBallSpawn : MonoBehaviour {
 			
 			var attempts = 50;
 			var pointToV = new Vector3();
-			var decaySpawnPositionFound = false;
+			var spawnPositionFound = false;
 			
 			// Up to 51 tries, since the check is ">= 0". If every sampled tile has already
 			// dropped, nothing spawns this cycle and the counter still resets.
-			while( attempts >= 0 && !decaySpawnPositionFound ){
+			while( attempts >= 0 && !spawnPositionFound ){
 				var randomColumn = Random.Range(0, numberOfColumns);
 				var randomRow = Random.Range(0, numberOfRows);
 				// Same tile-centre formula as CreateArena.createFloor, so samples land on tile
@@ -77,21 +77,21 @@ public class AngryBallSpawn : MonoBehaviour {
 				// = -6.5.
 				pointToV = centerPosition + new Vector3(((numberOfColumns*floorBoxSize/2) - (floorBoxSize/2) - randomColumn*floorBoxSize), 10, ((numberOfRows*floorBoxSize/2) - (floorBoxSize/2) - randomRow*floorBoxSize));
 			
-	        	decaySpawnPositionFound = CheckIfThereIsFloorBelow(pointToV);
+	        	spawnPositionFound = CheckIfThereIsFloorBelow(pointToV);
 				attempts--;
 			}
 			
-			if( decaySpawnPositionFound ){
-				var decayObject = (GameObject) Instantiate(decayPrefab, pointToV, spawnRotator);
+			if( spawnPositionFound ){
+				var angryBall = (GameObject) Instantiate(decayPrefab, pointToV, spawnRotator);
 				// Which player is targeted depends on the return value of
 				// PlayerCalamityTargetIncrease. Any value other than 1 targets player 2.
 				if( ((GameManagement) gameManagement.GetComponent(typeof(GameManagement))).PlayerCalamityTargetIncrease() == 1 ){
-					((Stalking) decayObject.GetComponent(typeof(Stalking))).playerBall = player1Object;
+					((Stalking) angryBall.GetComponent(typeof(Stalking))).playerBall = player1Object;
 				} else {
-					((Stalking) decayObject.GetComponent(typeof(Stalking))).playerBall = player2Object;
+					((Stalking) angryBall.GetComponent(typeof(Stalking))).playerBall = player2Object;
 				}
 				var bombShadow = (GameObject) Instantiate(bombShadowPrefab, pointToV, spawnRotator);
-				((shadowfollow) bombShadow.GetComponent(typeof(shadowfollow))).gameObjectToFollow = decayObject;
+				((shadowfollow) bombShadow.GetComponent(typeof(shadowfollow))).gameObjectToFollow = angryBall;
 				// Turns the shadow 90 degrees about x so a flat shadow lies on the floor.
 				bombShadow.transform.Rotate(Vector3.right*90);
 			}

@@ -227,14 +227,14 @@ public class in_game_menu_system : MonoBehaviour
     }
     
     /// <summary>
-    /// Runs the action of item num in the current group. num must be a valid index for that group.
+    /// Runs the action of item index in the current group. index must be valid for that group.
     /// </summary>
-    public virtual void ClickedButton(int num)
+    public virtual void ClickedButton(int index)
     {
-        MonoBehaviour.print(RuntimeServices.op_Addition("Clicked button ", num));
+        MonoBehaviour.print(RuntimeServices.op_Addition("Clicked button ", index));
         CustomMenuItem[] menuItems;
         menuItems = GetMenuItems();
-        StartCoroutine(menuItems[num].action());
+        StartCoroutine(menuItems[index].action());
     }
     
     /// <summary>

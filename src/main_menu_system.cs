@@ -15,7 +15,7 @@ public class main_menu_system : MonoBehaviour
     public GUISkin ClickedSkin;
     private bool Submited;
     private bool[] ActiveButton;
-    private int MyCount;
+    private int selectedIndex;
     private bool JoystickMoveLock;
     public Vector2 pos;
     public int vertical_offset;
@@ -33,7 +33,7 @@ public class main_menu_system : MonoBehaviour
     public virtual void Start()
     {
         // ButtonNames must be set before Start and must not be empty, because OnGUI indexes it
-        // with MyCount.
+        // with selectedIndex.
         ActiveButton = new bool[ButtonNames.Length];
         vertical_spacing = 160;
         vertical_offset = Screen.height / 2 - vertical_spacing + 20;
@@ -58,7 +58,7 @@ public class main_menu_system : MonoBehaviour
     
     public virtual void OnGUI()
     {
-        GUI.FocusControl(ButtonNames[MyCount]);
+        GUI.FocusControl(ButtonNames[selectedIndex]);
         int i;
         i = 0;
         while (i < ButtonNames.Length)
@@ -85,9 +85,9 @@ public class main_menu_system : MonoBehaviour
         {
             if (Input.GetButtonDown("Fire1"))
             {
-                ActiveButton[MyCount] = true;
+                ActiveButton[selectedIndex] = true;
                 Submited = true;
-                ClickedButton(MyCount);
+                ClickedButton(selectedIndex);
             }
             
             if (Input.GetAxisRaw("Vertical") > 0.2f)
@@ -95,10 +95,10 @@ public class main_menu_system : MonoBehaviour
                 if (!Submited)
                 {
                     JoystickMoveLock = true;
-                    MyCount--;
-                    if (MyCount < 0)
+                    selectedIndex--;
+                    if (selectedIndex < 0)
                     {
-                        MyCount = ButtonNames.Length - 1;
+                        selectedIndex = ButtonNames.Length - 1;
                     }
                 }
             }
@@ -107,10 +107,10 @@ public class main_menu_system : MonoBehaviour
                 if (!Submited)
                 {
                     JoystickMoveLock = true;
-                    MyCount++;
-                    if (MyCount > ButtonNames.Length - 1)
+                    selectedIndex++;
+                    if (selectedIndex > ButtonNames.Length - 1)
                     {
-                        MyCount = 0;
+                        selectedIndex = 0;
                     }
                 }
             }
@@ -136,11 +136,9 @@ public class main_menu_system : MonoBehaviour
         }
     }
     
-    public virtual void ClickedButton(int num)
+    public virtual void ClickedButton(int choice)
     {
-        MonoBehaviour.print(RuntimeServices.op_Addition("Clicked button ", num));
-        int choice;
-        choice = num;
+        MonoBehaviour.print(RuntimeServices.op_Addition("Clicked button ", choice));
         if (choice == 0)
         {
             // The loading text is shown at full alpha and the background at 0.3 before LoadLevel,
